@@ -66,7 +66,7 @@ namespace MekmServiceConfig
                     Application.Run(dMform);
                     IH.Dispose();
 
-                    if (Path.GetDirectoryName(Application.ExecutablePath).EndsWith(@"\bin\Release") || Path.GetDirectoryName(Application.ExecutablePath).EndsWith(@"\bin\Release_Light") || Path.GetDirectoryName(Application.ExecutablePath).EndsWith(@"\bin\Debug"))
+                    if (Path.GetDirectoryName(Application.ExecutablePath).Replace('/', '\\').EndsWith(@"\bin\Release") || Path.GetDirectoryName(Application.ExecutablePath).Replace('/', '\\').EndsWith(@"\bin\Release_Light") || Path.GetDirectoryName(Application.ExecutablePath).Replace('/', '\\').EndsWith(@"\bin\Debug"))
                         MekmLanguages.Save();
                 }
                 catch (Exception ex)
@@ -84,10 +84,12 @@ namespace MekmServiceConfig
 
         private static string GetConfigDir()
         {
-            string sFolder = Branding.GetCommonApplicationFolder("MEKMService") + @"\";
+            string sFolder = Branding.GetCommonApplicationFolder("MEKMService") + Path.DirectorySeparatorChar;
             if (!Directory.Exists(sFolder))
             {
                 Directory.CreateDirectory(sFolder);
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                    return sFolder;
 
                 DirectoryInfo dInfo = new DirectoryInfo(sFolder);
                 DirectorySecurity dSecurity = dInfo.GetAccessControl();
